@@ -31,6 +31,7 @@ namespace InfiniteRunner.Game {
 			UpgradeControl.onRefreshArmor += new RefreshArmor(RefreshArmorPanel);
 			UpgradeControl.onRefreshInfoArmor += new RefreshInfoArmor(InfoArmor);
 			UpgradeControl.onHideArmorPanel += new HideArmorPanel(HideArmorPanel);
+			InAppPurchasing.onRefreshCoinsAndDiamonds += new RefreshCoinsAndDiamonds(RefreshCoinsAndDiamonds);
 		}
 		
 		public void InitializeHologram(){
@@ -126,6 +127,7 @@ namespace InfiniteRunner.Game {
 			UpgradeControl.onRefreshArmor -= new RefreshArmor(RefreshArmorPanel);
 			UpgradeControl.onRefreshInfoArmor -= new RefreshInfoArmor(InfoArmor);
 			UpgradeControl.onHideArmorPanel -= new HideArmorPanel(HideArmorPanel);
+			InAppPurchasing.onRefreshCoinsAndDiamonds -= new RefreshCoinsAndDiamonds(RefreshCoinsAndDiamonds);
 		}
 	}
 }

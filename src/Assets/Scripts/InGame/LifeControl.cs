@@ -1,6 +1,8 @@
 using UnityEngine;
 
 namespace InfiniteRunner.Game {
+    public delegate void CollisionChanged(int collision);
+
     public class LifeControl : MonoBehaviour {
         public static event CollisionChanged onCollisionChanged;
         public static void TriggerCollisionChangedEvent(int collision) {

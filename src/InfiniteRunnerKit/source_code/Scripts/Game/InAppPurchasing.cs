@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 namespace InfiniteRunner.Game {
+    public delegate void RefreshCoinsAndDiamonds();
+
     public class InAppPurchasing : MonoBehaviour
     {
         UnityEngine.UI.Text connectingLabel;

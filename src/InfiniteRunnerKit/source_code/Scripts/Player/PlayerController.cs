@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace InfiniteRunner.Player
+{
+    public class PlayerController : MonoBehaviour
+    {
+        public static PlayerController instance;
+
+        public int maxCollisions; // the life slots that a character has
+
+        void Awake()
+        {
+            instance = this;
+        }
+    }
+}
