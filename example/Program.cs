@@ -98,7 +98,6 @@ public static class Program
     static Dictionary<string, string> Screen()
     {
         var data = scene.dataManager;
-        var slots = scene.life.lifeSlotsHolder[data.GetSelectedCharacter()];
         var gui = scene.guiManager;
         var armor = scene.armor;
         var screen = new Dictionary<string, string>
@@ -106,7 +105,7 @@ public static class Program
             ["balance"] = data.GetTotalCoins(true) + " coins, " + data.GetTotalCoins(false) + " iron cores",
             ["run"] = data.GetScore(false) + " m, score " + data.GetScore(true).ToString("0.#") + ", " + data.GetLevelCoins(true) + " coins, "
                 + data.GetLevelCoins(false) + " iron cores, " + data.GetPowerUpsTake() + " power-ups",
-            ["lives"] = string.Join(" ", Enumerable.Range(0, slots.childCount).Select(i => slots.GetChild(i).GetChild(0).gameObject.activeSelf ? "full" : "empty")),
+            ["lives"] = string.Join(" ", scene.Lives().Select(full => full ? "full" : "empty")),
             ["countdown"] = scene.counter.CounterText.text,
             ["mission complete"] = gui.inGameMissionCompletePanel.activeSelf ? gui.inGameMissionCompleteText.text + " (" + gui.inGameMissionCompleteIcon.sprite.name + ")" : "hidden",
             ["score multiplier"] = "x" + scene.achievements.GetScoreMultiplier().ToString("0.0"),

@@ -1,6 +1,7 @@
 // The game's scene as its scene file would hold it: the objects, their scripts and the inspector's wiring.
 // Sprites, materials and clips are blank placeholders with names.
 using System.Collections.Generic;
+using System.Linq;
 using InfiniteRunner.Game;
 using InfiniteRunner.InfiniteGenerator;
 using InfiniteRunner.Player;
@@ -125,6 +126,13 @@ public class Scene
         change.materialFloor = floorMaterials;
         floor.SetActive(true);
         return change;
+    }
+
+    // The selected character's life slots: true where the slot shows its full icon.
+    public bool[] Lives()
+    {
+        var slots = life.lifeSlotsHolder[dataManager.GetSelectedCharacter()];
+        return Enumerable.Range(0, slots.childCount).Select(i => slots.GetChild(i).GetChild(0).gameObject.activeSelf).ToArray();
     }
 
     T Script<T>(string name) where T : MonoBehaviour, new()

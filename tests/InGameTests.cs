@@ -8,15 +8,15 @@ public class InGameTests : SceneTest
     public void EachCollisionEmptiesALifeSlot()
     {
         scene.gameManager.StartGame();
-        Assert.Equal(new[] { true, true, true }, Lives());
+        Assert.Equal(new[] { true, true, true }, scene.Lives());
         Assert.False(scene.life.lifeSlotsHolder[1].gameObject.activeSelf);
 
         LifeControl.TriggerCollisionChangedEvent(1);
-        Assert.Equal(new[] { true, true, false }, Lives());
+        Assert.Equal(new[] { true, true, false }, scene.Lives());
         LifeControl.TriggerCollisionChangedEvent(3);
-        Assert.Equal(new[] { false, true, false }, Lives());
+        Assert.Equal(new[] { false, true, false }, scene.Lives());
         LifeControl.TriggerCollisionChangedEvent(100);
-        Assert.Equal(new[] { false, false, false }, Lives());
+        Assert.Equal(new[] { false, false, false }, scene.Lives());
     }
 
     [Fact]
@@ -88,7 +88,7 @@ public class InGameTests : SceneTest
         Assert.Equal("00", scene.counter.CounterText.text);
         Assert.Equal(1, pressed);
         LifeControl.TriggerCollisionChangedEvent(1);
-        Assert.Equal(new[] { true, true, true }, Lives());
+        Assert.Equal(new[] { true, true, true }, scene.Lives());
     }
 
     [Fact]

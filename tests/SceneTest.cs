@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using InfiniteRunner.Game;
 using UnityEngine;
 using Xunit;
@@ -32,12 +31,5 @@ public abstract class SceneTest
         {
             Engine.Frame(0.1f);
         }
-    }
-
-    // The selected character's life slots: true where the slot is full.
-    protected bool[] Lives()
-    {
-        var slots = scene.life.lifeSlotsHolder[scene.dataManager.GetSelectedCharacter()];
-        return Enumerable.Range(0, slots.childCount).Select(i => slots.GetChild(i).GetChild(0).gameObject.activeSelf).ToArray();
     }
 }
