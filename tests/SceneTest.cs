@@ -13,7 +13,7 @@ public abstract class SceneTest
 
     protected SceneTest()
     {
-        DataManager.numberForStriggerInshop = 0;
+        DataManager.numberForTriggerInShop = 0;
         GameManager.yesButtonForRevive = false;
         PlayerPrefs.DeleteAll();
         LoadScene();

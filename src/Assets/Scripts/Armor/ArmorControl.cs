@@ -92,12 +92,12 @@ namespace InfiniteRunner.Game {
 		
 		public void BuyArmor(){
 			AudioManager.instance.PlaySoundEffect(SoundEffects.GUITapSoundEffect);
-			int characterCost = dataManager.GetCharacterCost(DataManager.numberForStriggerInshop);
+			int characterCost = dataManager.GetCharacterCost(DataManager.numberForTriggerInShop);
 			//avem coins
 			if(characterCost < dataManager.GetTotalCoins(true)){
-				gameManager.PurchaseCharacter(DataManager.numberForStriggerInshop);
-				HologramDisappear(DataManager.numberForStriggerInshop);
-				RefreshArmorPanel(DataManager.numberForStriggerInshop);
+				gameManager.PurchaseCharacter(DataManager.numberForTriggerInShop);
+				HologramDisappear(DataManager.numberForTriggerInShop);
+				RefreshArmorPanel(DataManager.numberForTriggerInShop);
 				RefreshCoinsAndDiamonds();
 				HideArmorPanel();
 			}

@@ -9,7 +9,7 @@ namespace InfiniteRunner.Game
     public class DataManager : MonoBehaviour
     {
         public static DataManager instance;
-        public static int numberForStriggerInshop; // the armour that the shop shows
+        public static int numberForTriggerInShop; // the armour that the shop shows
 
         string[] characterTitle = { "Mark I", "Mark II", "Mark III" };
         string[] characterDescription = { "The suit you start with.", "Heavier plates: takes a hit more.", "Shields itself against the laser." };

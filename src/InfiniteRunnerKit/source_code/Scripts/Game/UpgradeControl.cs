@@ -6,7 +6,7 @@ namespace InfiniteRunner.Game
     public delegate void RefreshInfoArmor(int characterIndex);
     public delegate void HideArmorPanel();
 
-    // The shop's armour buttons: the armour shown is kept in DataManager.numberForStriggerInshop for ArmorControl.BuyArmor.
+    // The shop's armour buttons: the armour shown is kept in DataManager.numberForTriggerInShop for ArmorControl.BuyArmor.
     public class UpgradeControl : MonoBehaviour
     {
         public static event RefreshArmor onRefreshArmor;
@@ -15,7 +15,7 @@ namespace InfiniteRunner.Game
 
         public static void TriggerRefreshArmorEvent(int characterIndex)
         {
-            DataManager.numberForStriggerInshop = characterIndex;
+            DataManager.numberForTriggerInShop = characterIndex;
             if (onRefreshArmor != null)
             {
                 onRefreshArmor(characterIndex);
@@ -24,7 +24,7 @@ namespace InfiniteRunner.Game
 
         public static void TriggerRefreshInfoArmorEvent(int characterIndex)
         {
-            DataManager.numberForStriggerInshop = characterIndex;
+            DataManager.numberForTriggerInShop = characterIndex;
             if (onRefreshInfoArmor != null)
             {
                 onRefreshInfoArmor(characterIndex);
