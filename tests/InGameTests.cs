@@ -47,7 +47,7 @@ public class InGameTests : SceneTest
     [InlineData(2500.1f, 0)]
     public void AFloorTakesTheMaterialOfItsDistanceSinceTheReset(float distance, int material)
     {
-        InfiniteObjectGenerator.distanceResetMultiplicator = 5000;
+        InfiniteObjectGenerator.distanceAtLastReset = 5000;
         InfiniteObjectGenerator.distanceRunPlayer = 5000 + distance;
         var floor = scene.SpawnFloor();
         Assert.All(floor.floorRenderer, renderer => Assert.Same(scene.floorMaterials[material], renderer.material));

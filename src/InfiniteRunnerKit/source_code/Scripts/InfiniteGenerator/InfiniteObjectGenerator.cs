@@ -6,6 +6,6 @@ namespace InfiniteRunner.InfiniteGenerator
     public class InfiniteObjectGenerator : MonoBehaviour
     {
         public static float distanceRunPlayer;
-        public static float distanceResetMultiplicator;
+        public static float distanceAtLastReset;
     }
 }
