@@ -24,35 +24,35 @@ namespace InfiniteRunner.Game {
 			void Awake(){
 				instance = this;
 
-				achievementsList.Add(new Achievement(global::AchievementName.NoviceRunner,"New Runner","Run for 200m",false,200));
-				achievementsList.Add(new Achievement(global::AchievementName.CompetentRunner,"Warm Up Runner","Run for 600m",false,600));
-				achievementsList.Add(new Achievement(global::AchievementName.ExpertRunner,"Expert Runner","Run for 1500m",false,1500));
-				achievementsList.Add(new Achievement(global::AchievementName.RunnerComplete,"Extreme Runner","Run for 2500m",false,2500));
+				achievementsList.Add(new Achievement(AchievementName.NoviceRunner,"New Runner","Run for 200m",false,200));
+				achievementsList.Add(new Achievement(AchievementName.CompetentRunner,"Warm Up Runner","Run for 600m",false,600));
+				achievementsList.Add(new Achievement(AchievementName.ExpertRunner,"Expert Runner","Run for 1500m",false,1500));
+				achievementsList.Add(new Achievement(AchievementName.RunnerComplete,"Extreme Runner","Run for 2500m",false,2500));
 
-				achievementsList.Add(new Achievement(global::AchievementName.NoviceCoinCollector,"Small Change","Collect 50 coins",false,50));
-				achievementsList.Add(new Achievement(global::AchievementName.CompetentCoinCollector,"Coin Collector","Collect 150 coins",false,150));
-				achievementsList.Add(new Achievement(global::AchievementName.ExpertCoinCollector,"Gold Digger","Collect 400 coins",false,400));
-				achievementsList.Add(new Achievement(global::AchievementName.CoinCollectorComplete,"Coin Thief","Collect 1000 coins",false,1000));
+				achievementsList.Add(new Achievement(AchievementName.NoviceCoinCollector,"Small Change","Collect 50 coins",false,50));
+				achievementsList.Add(new Achievement(AchievementName.CompetentCoinCollector,"Coin Collector","Collect 150 coins",false,150));
+				achievementsList.Add(new Achievement(AchievementName.ExpertCoinCollector,"Gold Digger","Collect 400 coins",false,400));
+				achievementsList.Add(new Achievement(AchievementName.CoinCollectorComplete,"Coin Thief","Collect 1000 coins",false,1000));
 
-				achievementsList.Add(new Achievement(global::AchievementName.GetAllPowerUps,"I Have The Power","Get all power ups",false,4));
+				achievementsList.Add(new Achievement(AchievementName.GetAllPowerUps,"I Have The Power","Get all power ups",false,4));
 
-				achievementsList.Add(new Achievement(global::AchievementName.NoviceDiamondCollector,"Noob Iron Core Collector","Collect 2 iron cores",false,2));	
-				achievementsList.Add(new Achievement(global::AchievementName.CompetentDiamondCollector,"Iron Core User","Collect 4 iron cores",false,4));
-				achievementsList.Add(new Achievement(global::AchievementName.ExpertDiamondCollector,"Iron Core Enthusiast","Collect 8 iron cores",false,8));
-				achievementsList.Add(new Achievement(global::AchievementName.DiamondCollectorComplete,"Iron Core Fanatic","Collect 15 iron cores",false,15));
+				achievementsList.Add(new Achievement(AchievementName.NoviceDiamondCollector,"Noob Iron Core Collector","Collect 2 iron cores",false,2));	
+				achievementsList.Add(new Achievement(AchievementName.CompetentDiamondCollector,"Iron Core User","Collect 4 iron cores",false,4));
+				achievementsList.Add(new Achievement(AchievementName.ExpertDiamondCollector,"Iron Core Enthusiast","Collect 8 iron cores",false,8));
+				achievementsList.Add(new Achievement(AchievementName.DiamondCollectorComplete,"Iron Core Fanatic","Collect 15 iron cores",false,15));
 
-				achievementsList.Add(new Achievement(global::AchievementName.NovicePlayCount,"Entry Level Tester","Play 5 games",false,5));
-				achievementsList.Add(new Achievement(global::AchievementName.CompetentPlayCount,"Mid Level Tester","Play 15 games",false,15));
-				achievementsList.Add(new Achievement(global::AchievementName.ExpertPlayCount,"Senior Level Tester","Play 45 games",false,45));
-				achievementsList.Add(new Achievement(global::AchievementName.PlayCountComplete,"Pro Level Tester","Play 75 games",false,75));
+				achievementsList.Add(new Achievement(AchievementName.NovicePlayCount,"Entry Level Tester","Play 5 games",false,5));
+				achievementsList.Add(new Achievement(AchievementName.CompetentPlayCount,"Mid Level Tester","Play 15 games",false,15));
+				achievementsList.Add(new Achievement(AchievementName.ExpertPlayCount,"Senior Level Tester","Play 45 games",false,45));
+				achievementsList.Add(new Achievement(AchievementName.PlayCountComplete,"Pro Level Tester","Play 75 games",false,75));
 				
-				achievementsList.Add(new Achievement(global::AchievementName.UnlockAll
+				achievementsList.Add(new Achievement(AchievementName.UnlockAll
 					,"Crazy Son Of A Gun"
 					,"Buy and upgrade everything",false,7));
 
-				achievementsList.Add(new Achievement(global::AchievementName.Rich1,"Pocket Full Of Coin","10000 coins collected",false,10000));
-				achievementsList.Add(new Achievement(global::AchievementName.Rich2,"Treasure Hunter","25000 coins collected",false,25000));
-				achievementsList.Add(new Achievement(global::AchievementName.Rich3,"Master Of Coin","40000 coins collected",false,40000));
+				achievementsList.Add(new Achievement(AchievementName.Rich1,"Pocket Full Of Coin","10000 coins collected",false,10000));
+				achievementsList.Add(new Achievement(AchievementName.Rich2,"Treasure Hunter","25000 coins collected",false,25000));
+				achievementsList.Add(new Achievement(AchievementName.Rich3,"Master Of Coin","40000 coins collected",false,40000));
 			}
 
 			void Start()
@@ -264,7 +264,6 @@ namespace InfiniteRunner.Game {
 							
 							for(int j=0;j<4;j++)
 							{
-								PowerUpTypes powerIndex = (PowerUpTypes)j;
 								
 								if(dataManager.GetPowerUpLevel((PowerUpTypes)j)-1 > 5)//trebuie sa treaca level 5
 								{
