@@ -264,7 +264,6 @@ namespace InfiniteRunner.Game {
 							
 							for(int j=0;j<4;j++)
 							{
-								
 								if(dataManager.GetPowerUpLevel((PowerUpTypes)j)-1 > 5)//trebuie sa treaca level 5
 								{
 									numberOfUpgrades++;
